@@ -47,11 +47,11 @@ namespace UnityEngine
                 foreach (BoxCollider box in go.components.OfType<BoxCollider>())
                 {
                     float t = box.Entry(ray);
-                    if (t <= maxDistance && t < nearest) nearest = t;
+                    if (t < nearest && t <= maxDistance) nearest = t;
                 }
             }
             hitInfo = new RaycastHit { point = ray.origin + ray.direction * nearest };
-            return nearest <= maxDistance;
+            return nearest < float.PositiveInfinity;
         }
     }
 
