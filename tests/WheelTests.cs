@@ -9,6 +9,7 @@ public class WheelTests
     [Fact]
     public void ArrowKeysSpinTheWheelAndDriveTheMotionAmount()
     {
+        Game.Load(-1); // no scene has that index: an empty one, where the wheel stands alone
         var wheel = new GameObject("Wheel", typeof(Rigidbody), typeof(ExampleWheelController));
         var renderer = new GameObject("Motion Vectors", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
         renderer.material = new Material();
@@ -30,6 +31,5 @@ public class WheelTests
         Input.SetKey(KeyCode.DownArrow, false);
         Assert.True(wheel.GetComponent<Rigidbody>().angularVelocity.x > 0);
         Assert.Equal(-0.25f, renderer.material.GetFloat(amount));
-        Object.Destroy(wheel);
     }
 }

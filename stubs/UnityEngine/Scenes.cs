@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     // A scene asked for by name holds buildIndex -1; one asked for by index holds no name.
     public struct Scene
