@@ -13,7 +13,7 @@ static class Game
     {
         GameObject music = GameObject.Find("Music Player");
         if (music) UnityEngine.Object.Destroy(music);
-        Set(typeof(MusicManager), "exists", false);
+        typeof(MusicManager).GetField("exists", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         foreach (KeyCode key in Enum.GetValues<KeyCode>()) Input.SetKey(key, false);
         Input.SetButton("Fire2", false);
         foreach (string axis in new[] { "Horizontal", "Mouse X", "Mouse Y" }) Input.SetAxis(axis, 0);
@@ -54,7 +54,6 @@ static class Game
     }
 
     public static T Get<T>(object script, string field) => (T)script.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(script);
-    static void Set(Type type, string field, object value) => type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
 
     // Lands and takes the jump pad; 0.4 s into the jump, when the plunger can be fired, it looks
     // down at the building ahead.
