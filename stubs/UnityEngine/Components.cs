@@ -128,7 +128,6 @@ namespace UnityEngine
 
         public void Play() { isPlaying = true; time = 0; }
         public void Play(ulong delay) => Play();
-        public void Stop() { isPlaying = false; }
         // Nothing here pauses a source, so there is nothing to resume.
         public void UnPause() { }
 
