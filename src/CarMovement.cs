@@ -26,6 +26,6 @@ public class CarMovement : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        transform.Translate(transform.right * Time.deltaTime * carSpeed);
+        transform.Translate(Vector3.right * Time.deltaTime * carSpeed);
     }
 }

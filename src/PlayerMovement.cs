@@ -160,7 +160,11 @@ public class PlayerMovement : MonoBehaviour
             cc.Move(movement * Time.deltaTime);
         }
         else if(gameState == "waiting for plunger"){
-
+            if (cc.isGrounded)
+            {
+                gameState = "running";
+                footsteps();
+            }
     		movement = movement + Physics.gravity * Time.deltaTime;
     		cc.Move(movement * Time.deltaTime);
     	}

@@ -18,7 +18,7 @@ public class Rope : MonoBehaviour
     {
         // The rope is centred midway between a point below and ahead of the player and 3 units
         // behind the plunger.
-        transform.position = (plungerTransform.position - new Vector3(0, 0, 3) - (playerTransform.position + new Vector3(0, -.7f, .5f))) / 2 + playerTransform.position;
+        transform.position = (plungerTransform.position - new Vector3(0, 0, 3) - (playerTransform.position + new Vector3(0, -.7f, .5f))) / 2 + playerTransform.position + new Vector3(0, -.7f, .5f);
         transform.LookAt(plungerTransform.position - new Vector3(0, 0, 3));
         // The rope mesh runs along local Y, so it is tipped 90 degrees after LookAt.
         transform.Rotate(new Vector3(90, 0, 0));

@@ -10,8 +10,8 @@ public class WindowBreak : MonoBehaviour
 	{
         if (c.gameObject.tag == "Player")
         {
-            // Emits 500 shards, plays a random clip with a random pitch, and hides the glass but
-            // keeps the trigger.
+            // Emits 500 shards, plays a random clip with a random pitch, hides the glass and
+            // turns its trigger off, so it breaks once.
             ps.Emit(500);
             int i = Random.Range(0, cl.Length);
             sfx.clip = cl[i];
@@ -19,6 +19,7 @@ public class WindowBreak : MonoBehaviour
             // Pitch is set after Play, so it still applies to the clip just started.
             sfx.pitch = Random.Range(0.75f, 1.25f);
             gameObject.GetComponent<MeshRenderer>().enabled = false;
+            gameObject.GetComponent<Collider>().enabled = false;
         }
 	}
 }

@@ -92,7 +92,7 @@ public class RunnerTests
     }
 
     [Fact]
-    public void PlungerFliesAlongItsVelocityAndTheRopeSpansToIt()
+    public void PlungerFliesAlongItsVelocityTheRopeSpansToItAndAMissLandsRunning()
     {
         GameObject plunger = Game.FirePlunger();
         Game.Frames(1);
@@ -100,7 +100,7 @@ public class RunnerTests
         Assert.Equal(velocity.normalized, plunger.transform.rotation * Vector3.up);
         Transform rope = GameObject.Find("Rope(Clone)").transform, player = Game.Player.transform;
         Vector3 end = plunger.transform.position - new Vector3(0, 0, 3), start = player.position + new Vector3(0, -0.7f, 0.5f);
-        Assert.Equal((end - start) / 2 + player.position, rope.position);
+        Assert.Equal((end - start) / 2 + start, rope.position);
         Assert.Equal((end - rope.position).normalized, rope.rotation * Vector3.up);
         Assert.Equal((plunger.transform.position - player.position).magnitude / 2 - 0.5f, rope.localScale.y, 4);
         Game.Frames(151);
@@ -108,6 +108,9 @@ public class RunnerTests
         Assert.True(plunger);
         Game.Frames(100);
         Assert.False(plunger);
+        Controller.isGrounded = true;
+        Game.Frames(1);
+        Assert.Equal("running", Game.Movement.gameState);
     }
 
     [Fact]

@@ -64,14 +64,15 @@ public class WorldTests
     }
 
     [Fact]
-    public void CarDrivesAlongXWithItsEngineSound()
+    public void CarDrivesAlongItsOwnRightWithItsEngineSound()
     {
         Game.Load(1);
         Game.Frames(1);
         GameObject car = GameObject.Find("Car");
+        car.transform.rotation = Quaternion.Euler(0, 90, 0);
         Vector3 start = car.transform.position;
         Game.Frames(1);
-        Assert.Equal(start + new Vector3(car.GetComponent<CarMovement>().carSpeed * 0.02f, 0, 0), car.transform.position);
+        Assert.Equal(start + car.transform.right * car.GetComponent<CarMovement>().carSpeed * 0.02f, car.transform.position);
         var engine = car.GetComponent<AudioSource>();
         Assert.Equal("CarEngine", engine.clip.name);
         Assert.True(engine.loop && engine.isPlaying);
