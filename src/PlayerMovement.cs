@@ -41,7 +41,6 @@ public class PlayerMovement : MonoBehaviour
     /// </summary>
     public String gameState; // "running", "jumping", "swinging", "firing", "falling", "waiting for plunger"
     private Vector3 grappleLocation;
-    private Vector3 grappleRadius;
     void Start()
     {
         // The plunger location starts 100 units ahead so the swing cut-off check cannot fire

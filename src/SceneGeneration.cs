@@ -34,7 +34,6 @@ public class SceneGeneration : MonoBehaviour
     /// </summary>
     public void CycleBuildings()
     {
-        buildingDownDelta = buildingDownDelta;
         currentForward = currentForward + buildingForwardDelta;
         currentHeight = currentHeight + buildingDownDelta;
         Destroy(buildings[0]);
