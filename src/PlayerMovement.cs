@@ -243,8 +243,8 @@ public class PlayerMovement : MonoBehaviour
             //alows you to look around only within a window 60 degrees left and right and up and down
             float XAxis = Input.GetAxis("Mouse X");
             float YAxis = Input.GetAxis("Mouse Y") * -1;
-            float currentVerticleCamAngle = (cameraTransform).eulerAngles.x;
-            float currentHorizontalCamAngle = (cameraTransform).eulerAngles.y;
+            float currentVerticleCamAngle = cameraTransform.eulerAngles.x;
+            float currentHorizontalCamAngle = cameraTransform.eulerAngles.y;
             // Angles wrap at 360, so 60–150 means turned too far one way and 150–300 the other;
             // input toward that side is cut.
             if (currentHorizontalCamAngle > 60 && currentHorizontalCamAngle < 150)
@@ -267,8 +267,8 @@ public class PlayerMovement : MonoBehaviour
 
             Vector2 mouseInput = new Vector2(YAxis, XAxis) * Time.deltaTime * LookSensitivity;
 
-            (cameraTransform).Rotate(mouseInput.x, 0, 0);
-            (cameraTransform).Rotate(0, mouseInput.y, 0, Space.World);
+            cameraTransform.Rotate(mouseInput.x, 0, 0);
+            cameraTransform.Rotate(0, mouseInput.y, 0, Space.World);
         }
     }
 
@@ -288,7 +288,7 @@ public class PlayerMovement : MonoBehaviour
 
         Vector3 velocity = new Vector3();
         float distToCoverZ = positionClicked.z - playerTransform.position.z;
-        float distToCoverY = (positionClicked.y) - (playerTransform.position.y);
+        float distToCoverY = positionClicked.y - playerTransform.position.y;
         velocity.z = distToCoverZ / timePlungerInAir;
         // Solving y = y0 + v t + ½ g t² for v: with t = 0.5, g = -9.81, dy = 2, v = (−1.226 −
         // 2)/−0.5 ≈ 6.45.
