@@ -50,7 +50,7 @@ public class TimeSlow : MonoBehaviour
         TimeBar.value = timeSlowPower;
     }
     /// <summary>
-    /// Restores full power; nothing shown calls it.
+    /// Restores full power; nothing calls it.
     /// </summary>
     void ResetSlowDuration()
     {
